@@ -24,6 +24,17 @@ public static class Program {
 		Correr (3f);
 		Console.WriteLine ("Confeti cayendo: " + Todos<Confeti> ().Count);
 		Buscar<FacebookManager> ().Compartir ();
+		
+		// The page answers the request for the profile; the player posts to the wall.
+		var web = Buscar<WebCommunication> ();
+		var foto = Path.GetFullPath (args.Length > 1 ? args[1] : Path.Combine (AppContext.BaseDirectory, "foto.png"));
+		var servidor = new SocialServer (Path.GetDirectoryName (foto));
+		web.SetFacebookProfileName (args.Length > 0 ? args[0] : "Jugador");
+		web.SetFacebookProfilePhoto (servidor.url + Uri.EscapeDataString (Path.GetFileName (foto)));
+		web.m_publishUrl = servidor.url + "publishtowall.php";
+		GUI.pressed = "Post sth to my wall!";
+		Esperar (() => false, 50);
+		Console.WriteLine ("Nombre: " + web.m_guiText.text + ", foto " + web.m_guiTexture.pixelInset.width + "x" + web.m_guiTexture.pixelInset.height);
 	}
 	
 	public static void Escena (int indice) {
@@ -62,6 +73,9 @@ public static class Program {
 			fb.subtitulo = "Teletón & juego";
 			fb.picture = "http://localhost/icono.png";
 			fb.redirect = "http://localhost/";
+			var web = Crear<WebCommunication> ("Web");
+			web.m_guiTexture = web.gameObject.AddComponent<GUITexture> ();
+			web.m_guiText = web.gameObject.AddComponent<GUIText> ();
 		}
 	}
 	
@@ -76,6 +90,14 @@ public static class Program {
 	
 	public static void Correr (float segundos) {
 		for (int i = 0; i < segundos * 50; i++) SceneManager.Frame (0.02f);
+	}
+	
+	// Runs frames in real time, so that web requests can finish.
+	public static void Esperar (Func<bool> hecho, int frames = 250) {
+		for (int i = 0; i < frames && !hecho (); i++) {
+			SceneManager.Frame (0.02f);
+			Thread.Sleep (20);
+		}
 	}
 	
 	public static List<T> Todos<T> () where T : Component => SceneManager.objects.Where (o => o.activeSelf).SelectMany (o => o.components.OfType<T> ()).ToList ();

@@ -118,4 +118,31 @@ public class JuegoTests : IDisposable {
 			new[] { "link", "name", "caption", "picture", "redirect_uri" }.Select (k => campos[k]));
 		Assert.StartsWith ("Conseguí recaudar 1 puntos", campos["description"]);
 	}
+	
+	WebCommunication Publicar (string url) {
+		Juego (0.1f);
+		var web = Program.Buscar<WebCommunication> ();
+		web.m_publishUrl = url;
+		GUI.pressed = "Post sth to my wall!";
+		Program.Esperar (() => salida.ToString ().Contains ("FaceBook Publish"));
+		return web;
+	}
+	
+	[Fact]
+	public void PerfilMuestraNombreYFotoYPublicaEnElMuro () {
+		var servidor = new SocialServer (AppContext.BaseDirectory);
+		var web = Publicar (servidor.url + "publishtowall.php");
+		Assert.Contains ("publishtowall.php: description=PLACE DESCRIPTION HERE&msg=PLACE MESSAGE HERE\nFaceBook Publish", salida.ToString ());
+		web.SetFacebookProfileName ("Ana");
+		web.SetFacebookProfilePhoto (servidor.url + "foto.png");
+		Program.Esperar (() => web.m_guiTexture.texture != null);
+		Assert.Equal ("Ana", web.m_guiText.text);
+		Assert.Equal (new Rect (0, 0, 128, 64), web.m_guiTexture.pixelInset);
+	}
+	
+	[Fact]
+	public void PublicacionFallidaRegistraElError () {
+		Publicar ("http://127.0.0.1:1/");
+		Assert.Matches ("refused.*\nFaceBook Publish", salida.ToString ());
+	}
 }

@@ -6,6 +6,7 @@ public class WebCommunication : MonoBehaviour
 {
     public GUITexture m_guiTexture;
     public GUIText m_guiText;
+    public string m_publishUrl = "http://social-demo.example/facebook/unity3dexample/publishtowall.php";
 
 	// Use this for initialization
 	public void Start () 
@@ -20,11 +21,12 @@ public class WebCommunication : MonoBehaviour
         m_guiText.text = a_username;
     }
 
-    /// <summary>
-    /// Coroutine; when called by a host message rather than StartCoroutine, it may not run past the
-    /// first yield, so the photo would never load.
-    /// </summary>
-    public IEnumerator SetFacebookProfilePhoto(string a_photoUrl)    //same as above
+    public void SetFacebookProfilePhoto(string a_photoUrl)    //same as above
+    {
+        StartCoroutine( LoadFacebookProfilePhoto( a_photoUrl ) );
+    }
+
+    IEnumerator LoadFacebookProfilePhoto(string a_photoUrl)
     {
         WWW www = new WWW( a_photoUrl );
         yield return www;
@@ -54,7 +56,7 @@ public class WebCommunication : MonoBehaviour
     {
 
         var form = new WWWForm();
-        var urlanqr = "http://social-demo.example/facebook/unity3dexample/publishtowall.php";
+        var urlanqr = m_publishUrl;
         form.AddField("description", "PLACE DESCRIPTION HERE");
         form.AddField("msg", "PLACE MESSAGE HERE");
         var www = new WWW(urlanqr, form);
