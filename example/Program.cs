@@ -6,6 +6,8 @@ using UnityEngine.SceneManagement;
 
 public static class Program {
 	
+	const float cuadros = 50f, paso = 1 / cuadros;
+	
 	public static void Main (string[] args) {
 		SceneManager.build = Escena;
 		SceneManager.LoadScene (0);
@@ -84,18 +86,18 @@ public static class Program {
 		do {
 			foreach (var item in Todos<Interactuable> ())
 				if (item.transform.position.y >= 0f) item.Activar ();
-			SceneManager.Frame (0.02f);
+			SceneManager.Frame (paso);
 		} while (ScMain.scMain.puedeJugar);
 	}
 	
 	public static void Correr (float segundos) {
-		for (int i = 0; i < segundos * 50; i++) SceneManager.Frame (0.02f);
+		for (int i = 0; i < segundos * cuadros; i++) SceneManager.Frame (paso);
 	}
 	
 	// Runs frames in real time, so that web requests can finish.
 	public static void Esperar (Func<bool> hecho, int frames = 250) {
 		for (int i = 0; i < frames && !hecho (); i++) {
-			SceneManager.Frame (0.02f);
+			SceneManager.Frame (paso);
 			Thread.Sleep (20);
 		}
 	}
