@@ -20,7 +20,7 @@ public class Interactuable : MonoBehaviour {
 		
 		if (tiempo >= 0.1f) {
 			
-			velX = Random.Range (-1, 1);
+			velX = Random.Range (-1f, 1f);
 			
 			tiempo = 0.0f;
 			
