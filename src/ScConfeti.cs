@@ -19,7 +19,7 @@ public class ScConfeti : MonoBehaviour {
 				// units right of the spawner.
 				int random = Random.Range (-6, 6);
 				
-				Confeti conf = Instantiate (confeti, new Vector3 (this.transform.position.x + random, this.transform.position.y, 0f), Quaternion.identity) as Confeti;
+				Confeti conf = Instantiate (confeti, new Vector3 (this.transform.position.x + random, this.transform.position.y, 0f), Quaternion.identity);
 				conf.transform.parent = this.transform;
 				
 				tiempo = 0.0f;
