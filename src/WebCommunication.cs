@@ -56,10 +56,9 @@ public class WebCommunication : MonoBehaviour
     {
 
         var form = new WWWForm();
-        var urlanqr = m_publishUrl;
         form.AddField("description", "PLACE DESCRIPTION HERE");
         form.AddField("msg", "PLACE MESSAGE HERE");
-        var www = new WWW(urlanqr, form);
+        var www = new WWW(m_publishUrl, form);
          yield return www;
         // The finish message is logged even when the request failed.
         if( www.error != null )
