@@ -6,7 +6,7 @@ using UnityEngine;
 	/// it passes y = -4.5, then destroys itself.
 	/// </summary>
 	public class Confeti : MonoBehaviour {
-		private Image sprite;
+		private Image imagen;
 		
 		float tiempo = 0.0f;
 	
@@ -15,9 +15,9 @@ using UnityEngine;
 		
 		// Use this for initialization
 		void Start () {
-			sprite = this.GetComponent<Image>();
-			sprite.sprite = sprites[Random.Range(0, sprites.Length)];
-			sprite.color = colores[Random.Range(0, colores.Length)];
+			imagen = this.GetComponent<Image>();
+			imagen.sprite = sprites[Random.Range(0, sprites.Length)];
+			imagen.color = colores[Random.Range(0, colores.Length)];
 			
 			this.transform.localScale = new Vector3 (1f, 1f, 1f);
 			
